@@ -56,6 +56,14 @@ namespace TeltaLix.Controls
             }
         }
 
+        /// <summary>
+        /// PART_button runs Command itself; the click also dismisses the toast.
+        /// </summary>
+        private void Button_Click(object sender, RoutedEventArgs e)
+        {
+            Visibility = Visibility.Collapsed;
+        }
+
         #endregion
 
         #region Properties
