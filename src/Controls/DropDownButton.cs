@@ -12,7 +12,7 @@ namespace TeltaLix.Controls
     /// </summary>
     public class DropDownButton : ToggleButton
     {
-        public static readonly DependencyProperty PopupContentProperty = DependencyProperty.Register(nameof(PopupContent), typeof(FrameworkElement), typeof(BrandedWindow),
+        public static readonly DependencyProperty PopupContentProperty = DependencyProperty.Register(nameof(PopupContent), typeof(FrameworkElement), typeof(DropDownButton),
                 new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender, PopupContentChanged));
 
         private bool _ignoreToggleCheckedEvent;
