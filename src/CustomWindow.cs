@@ -99,8 +99,8 @@ namespace TeltaLix
             // lParam packs screen coordinates as signed 16-bit words, low word x and high word y.
             // The short cast keeps negative values on monitors left of or above the primary one,
             // e.g. 0xFFF6 becomes -10.
-            int x = (short)(lParam.ToInt32() & 0xffff);
-            int y = (short)(lParam.ToInt32() >> 16 & 0xffff);
+            int x = (short)(lParam.ToInt64() & 0xffff);
+            int y = (short)(lParam.ToInt64() >> 16 & 0xffff);
 
             Point p1 = new(x, y);
             // Screen pixels become window-relative units for hit testing and the edge checks

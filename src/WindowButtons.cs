@@ -12,6 +12,11 @@ namespace TeltaLix
 		private Button _minimizeButton;
 		private Button _maximizeButton;
 		private Button _restoreButton;
+		/// <summary>
+		/// The window whose SizeChanged is hooked, kept because it can no longer be found once the
+		/// control is unloaded.
+		/// </summary>
+		private Window _window;
 
 		static WindowButtons()
 		{
@@ -23,13 +28,26 @@ namespace TeltaLix
 			// Hooked at Loaded because the hosting Window is only found once the control is in a
 			// window's tree.
 			Loaded += new RoutedEventHandler(WindowButtons_Loaded);
+			Unloaded += new RoutedEventHandler(WindowButtons_Unloaded);
 		}
 
 		private void WindowButtons_Loaded(object sender, RoutedEventArgs e)
 		{
 			if (Window != null)
 			{
+				_window = Window;
 				Window.SizeChanged += new SizeChangedEventHandler(Window_SizeChanged);
+				// The window may have changed while this control was unloaded.
+				UpdateButtonVisibility();
+			}
+		}
+
+		private void WindowButtons_Unloaded(object sender, RoutedEventArgs e)
+		{
+			if (_window != null)
+			{
+				_window.SizeChanged -= new SizeChangedEventHandler(Window_SizeChanged);
+				_window = null;
 			}
 		}
 

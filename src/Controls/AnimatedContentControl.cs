@@ -30,6 +30,11 @@ namespace TeltaLix.Controls
         private readonly Storyboard _fadeLeftBottomOutStoryboard;
         private ContentControl _bottomContentControl;
         private ContentControl _topContentControl;
+        /// <summary>
+        /// The latest transition's outgoing storyboard; only its Completed clears a part, since
+        /// each transition sets both parts anew.
+        /// </summary>
+        private Storyboard _outgoingStoryboard;
 
         public AnimatedContentControl()
         {
@@ -95,11 +100,15 @@ namespace TeltaLix.Controls
                 {
                     _topContentControl.Content = oldContent;
                     var storyboard = _fadeLeftTopOutStoryboard.Clone();
+                    _outgoingStoryboard = storyboard;
                     storyboard.Completed += (sender, e) =>
                     {
                         // Outgoing content is cleared only after its animation ends, so it stays
-                        // visible while it runs.
-                        _topContentControl.Content = null;
+                        // visible while it runs, and not once a later change has begun.
+                        if (_outgoingStoryboard == storyboard)
+                        {
+                            _topContentControl.Content = null;
+                        }
                     };
                     storyboard.Begin(_topContentControl);
                 }
@@ -110,9 +119,13 @@ namespace TeltaLix.Controls
                 {
                     _bottomContentControl.Content = oldContent;
                     var storyboard = _fadeLeftBottomInStoryboard.Clone();
+                    _outgoingStoryboard = storyboard;
                     storyboard.Completed += (sender, e) =>
                     {
-                        _bottomContentControl.Content = null;
+                        if (_outgoingStoryboard == storyboard)
+                        {
+                            _bottomContentControl.Content = null;
+                        }
                     };
                     storyboard.Begin(_bottomContentControl);
                 }

@@ -31,6 +31,15 @@ namespace TeltaLix.Controls
             // A hidden or collapsed button is unchecked so it does not stay checked while it
             // cannot be seen.
             dpd.AddValueChanged(this, OnVisibilityChanged);
+            // The shared descriptor holds its handlers strongly, so the handler is released while
+            // the button is unloaded and taken back when it loads (removed first, as the
+            // constructor already took it).
+            Unloaded += (sender, e) => dpd.RemoveValueChanged(this, OnVisibilityChanged);
+            Loaded += (sender, e) =>
+            {
+                dpd.RemoveValueChanged(this, OnVisibilityChanged);
+                dpd.AddValueChanged(this, OnVisibilityChanged);
+            };
         }
 
         private void OnVisibilityChanged(object sender, EventArgs e)

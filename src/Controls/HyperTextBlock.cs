@@ -28,6 +28,16 @@ namespace TeltaLix.Controls
         {
             var dtd = DependencyPropertyDescriptor.FromProperty(TextProperty, typeof(HyperTextBlock));
             dtd.AddValueChanged(this, OnTextChanged);
+            // The shared descriptor holds its handlers strongly, so the handler is released while
+            // the block is unloaded. Loading takes it back (removed first, as the constructor
+            // already took it) and parses Text that changed meanwhile.
+            Unloaded += (sender, e) => dtd.RemoveValueChanged(this, OnTextChanged);
+            Loaded += (sender, e) =>
+            {
+                dtd.RemoveValueChanged(this, OnTextChanged);
+                dtd.AddValueChanged(this, OnTextChanged);
+                OnTextChanged(this, e);
+            };
         }
 
         #region Event Handlers
@@ -57,9 +67,10 @@ namespace TeltaLix.Controls
         private static IEnumerable<Inline> Parse(string hypertext)
         {
             // A single root lets mixed text and tags parse as one XML element; "a <b>b</b>" yields
-            // two inlines. The text must be well-formed XML, so a bare "&" throws.
+            // two inlines. The text must be well-formed XML, so a bare "&" throws. Whitespace is
+            // kept, so the space in "<b>a</b> <i>b</i>" stays a run of its own.
             hypertext = "<hypertext>" + hypertext + "</hypertext>";
-            var e = XElement.Parse(hypertext);
+            var e = XElement.Parse(hypertext, LoadOptions.PreserveWhitespace);
             foreach (XNode node in e.Nodes())
             {
                 if (node.NodeType == XmlNodeType.Text)

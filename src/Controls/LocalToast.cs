@@ -23,6 +23,15 @@ namespace TeltaLix.Controls
             // Observes Visibility changes on every instance.
             var dpd = DependencyPropertyDescriptor.FromProperty(UIElement.VisibilityProperty, typeof(DropDownButton));
             dpd.AddValueChanged(this, OnVisibilityChanged);
+            // The shared descriptor holds its handlers strongly, so the handler is released while
+            // the toast is unloaded and taken back when it loads (removed first, as the
+            // constructor already took it).
+            Unloaded += (sender, e) => dpd.RemoveValueChanged(this, OnVisibilityChanged);
+            Loaded += (sender, e) =>
+            {
+                dpd.RemoveValueChanged(this, OnVisibilityChanged);
+                dpd.AddValueChanged(this, OnVisibilityChanged);
+            };
         }
 
         private void OnVisibilityChanged(object sender, EventArgs e)

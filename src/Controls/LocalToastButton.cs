@@ -7,7 +7,8 @@ namespace TeltaLix.Controls
     public partial class LocalToastButton : LocalToast
     {
         /// <summary>
-        /// Forwarded to PART_button whenever it changes while the button exists.
+        /// Forwarded to PART_button when the template is applied and whenever it changes while the
+        /// button exists.
         /// </summary>
         public static readonly DependencyProperty CommandProperty = DependencyProperty.Register(nameof(Command), typeof(ICommand), typeof(LocalToastButton),
                                     new PropertyMetadata(OnCommandChanged));
@@ -30,6 +31,9 @@ namespace TeltaLix.Controls
             if (_button != null)
             {
                 _button.Click += Button_Click;
+                // Command and its parameter may be set before the template exists.
+                _button.Command = Command;
+                _button.CommandParameter = CommandParameter;
             }
         }
 
