@@ -35,8 +35,7 @@ namespace TeltaLix
             base.OnSourceInitialized(e);
 
             // listen to WndProc messages
-            (HwndSource.FromHwnd(new WindowInteropHelper(this).Handle)!).AddHook(WndProc);
-            return;
+            HwndSource.FromHwnd(new WindowInteropHelper(this).Handle).AddHook(WndProc);
         }
 
         /// <summary>
@@ -88,13 +87,13 @@ namespace TeltaLix
         private IntPtr WndProc(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
         {
             // Other messages pass through; returning zero leaves handled false.
-            if (msg == 0x84 /*WM_NCHITEST*/)
-                { return OnMessage_WM_NCHITEST(lParam, ref handled); }
+            if (msg == 0x84 /*WM_NCHITTEST*/)
+                { return OnMessage_WM_NCHITTEST(lParam, ref handled); }
 
             return IntPtr.Zero;
         }
 
-        private IntPtr OnMessage_WM_NCHITEST(IntPtr lParam, ref bool handled)
+        private IntPtr OnMessage_WM_NCHITTEST(IntPtr lParam, ref bool handled)
         {
             // lParam packs screen coordinates as signed 16-bit words, low word x and high word y.
             // The short cast keeps negative values on monitors left of or above the primary one,
