@@ -221,12 +221,11 @@ namespace TeltaLix
 			{
 				// Opens the address through the shell. The returned process can be null when an
 				// existing process takes the request.
-				Process proc = System.Diagnostics.Process.Start("http://www.vendor-site.example");
+				Process proc = Process.Start("http://www.vendor-site.example");
 				if (proc != null)
 				{
 					// Releases only the process handle; the launched browser keeps running.
 					proc.Dispose();
-					proc = null;
 				}
 			}
 			catch
