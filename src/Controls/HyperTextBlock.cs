@@ -26,16 +26,16 @@ namespace TeltaLix.Controls
 
         public HyperTextBlock()
         {
-            var dtd = DependencyPropertyDescriptor.FromProperty(TextProperty, typeof(HyperTextBlock));
-            dtd.AddValueChanged(this, OnTextChanged);
+            var dpd = DependencyPropertyDescriptor.FromProperty(TextProperty, typeof(HyperTextBlock));
+            dpd.AddValueChanged(this, OnTextChanged);
             // The shared descriptor holds its handlers strongly, so the handler is released while
             // the block is unloaded. Loading takes it back (removed first, as the constructor
             // already took it) and parses Text that changed meanwhile.
-            Unloaded += (sender, e) => dtd.RemoveValueChanged(this, OnTextChanged);
+            Unloaded += (sender, e) => dpd.RemoveValueChanged(this, OnTextChanged);
             Loaded += (sender, e) =>
             {
-                dtd.RemoveValueChanged(this, OnTextChanged);
-                dtd.AddValueChanged(this, OnTextChanged);
+                dpd.RemoveValueChanged(this, OnTextChanged);
+                dpd.AddValueChanged(this, OnTextChanged);
                 OnTextChanged(this, e);
             };
         }
