@@ -58,10 +58,10 @@ namespace TeltaLix
 			UpdateButtonVisibility();
 		}
 
-		private void SafeSetVisibility(UIElement uIElement, Visibility visibility)
+		private void SafeSetVisibility(UIElement element, Visibility visibility)
 		{
-			if (uIElement != null)
-				uIElement.Visibility = visibility;
+			if (element != null)
+				element.Visibility = visibility;
 		}
 
 		private void UpdateButtonVisibility()
