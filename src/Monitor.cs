@@ -107,14 +107,13 @@ namespace TeltaLix
 				Size pixel = PixelSize;
 				// Offsets are divided too. A monitor 2880 pixels wide at 144 DPI is 1920 DIPs
 				// wide, and its position is scaled by that monitor's own DPI.
-				Rect dipRect = new Rect()
+				return new Rect()
 				{
 					X = nativeRect.X / pixel.Width,
 					Y = nativeRect.Y / pixel.Height,
 					Width = nativeRect.Width / pixel.Width,
 					Height = nativeRect.Height / pixel.Height
 				};
-				return dipRect;
 			}
 		}
 
@@ -129,14 +128,13 @@ namespace TeltaLix
 				// as Bounds.
 				Int32Rect nativeRect = NativeWorkArea;
 				Size pixel = PixelSize;
-				Rect dipRect = new Rect()
+				return new Rect()
 				{
 					X = nativeRect.X / pixel.Width,
 					Y = nativeRect.Y / pixel.Height,
 					Width = nativeRect.Width / pixel.Width,
 					Height = nativeRect.Height / pixel.Height
 				};
-				return dipRect;
 			}
 		}
 	}

@@ -75,8 +75,7 @@ namespace TeltaLix.Controls
             {
                 if (node.NodeType == XmlNodeType.Text)
                 {
-                    var run = new Run(((XText)node).Value);
-                    yield return run;
+                    yield return new Run(((XText)node).Value);
                 }
                 else if (node.NodeType == XmlNodeType.Element)
                 {
